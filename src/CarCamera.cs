@@ -51,10 +51,17 @@ public class CarCamera : MonoBehaviour
     {
         carScript = target.GetComponent<CarController> ();
         pauseTexture = pauseTextureOn;
+        Time.timeScale = 1;
     }
 
 
 	int Score = 0;
+
+	void FixedUpdate(){
+		if (carScript.AccelInput > 0.8f){
+			Score++;
+		}
+	}
  
 	void Update(){
 	// The field of view widens with speed, e.g. speed 100 gives 65; it is clamped to 60–75, so it
@@ -121,12 +128,8 @@ public class CarCamera : MonoBehaviour
 	// substitute matrix - only scale is altered from standard
 			GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 	
-		// This counts OnGUI calls rather than time, and OnGUI can run several times per frame.
-		if (carScript.AccelInput > 0.8f){
-			Score++;
-		}
 		// Restart
-		if(GUI.Button(new Rect(500,20,340,80), restart, "")) {Application.LoadLevel("GamePlay");}
+		if(GUI.Button(new Rect(500,180,340,80), restart, "")) {Application.LoadLevel("GamePlay");}
 		
 		//Pause
 		
@@ -165,7 +168,7 @@ public class CarCamera : MonoBehaviour
 		
 		//Camera Change
 		
-		if (GUI.Button(new Rect(1100 ,12,200,198), CameraTx , "")){
+		if (GUI.Button(new Rect(860 ,190,200,198), CameraTx , "")){
 		Switch++;
 			if(Switch > cameraSwitchView.Length){
 			Switch = 0;

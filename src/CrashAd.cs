@@ -54,6 +54,7 @@ public class CrashAd : MonoBehaviour {
 		scale.z = 1;
 		var svMat = GUI.matrix;
 		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, scale);
+		GUI.skin = skin;
 		
 		// A y of -100 starts the background above the top edge, so 100 of its 600 units are cut
 		// off.
@@ -71,7 +72,6 @@ public class CrashAd : MonoBehaviour {
         else if (GUI.Button(new Rect(170, 305, 350, 90), free, string.Empty)) {
             ShowAd();
         }
-        GUI.skin = skin;
         GUI.matrix = svMat;
 
 	}

@@ -22,7 +22,7 @@ public class GamePlayTests
     public void ChaseCameraFollowsSwingsRoundIsPulledInByWallsAndSwitchesViews()
     {
         var s = Play(Gas + "frames 151;show;frames 26;release;touch 150 100;frames 130;show;"
-            + "key C;frames 1;show;key C;frames 1;show;key C;frames 1;show;click 1150 100;frames 2;show");
+            + "key C;frames 1;show;key C;frames 1;show;key C;frames 1;show;click 900 300;frames 2;show");
         Has(s[1], "camera 0 6.71 31.54 angles 20 0 0 fov 61.2");
         Has(s[2], "camera -2.68 6.6 79 angles 20 142.32 0 fov 60");
         Has(s[3], "camera 15 6 20");
@@ -34,7 +34,7 @@ public class GamePlayTests
     [Fact]
     public void PauseStopsTimeAndTheCarAndShowsHelp()
     {
-        var s = Play(Gas + "frames 50;click 400 150;frames 10;show;frames 10;show;click 400 150;frames 10;show");
+        var s = Play(Gas + "frames 50;click 550 50;frames 10;show;frames 10;show;click 400 150;frames 10;show");
         Assert.Equal(s[1].Split("Button")[0], s[2].Split("Button")[0]);
         Assert.Equal(s[1].Split("Speed")[1], s[2].Split("Speed")[1]);
         Has(s[1], "Label Tilt to Steer Right paddle");
@@ -52,11 +52,11 @@ public class GamePlayTests
     }
 
     [Theory]
-    [InlineData("click 600 50")]
+    [InlineData("click 600 200")]
     [InlineData("key R")]
-    public void RestartPutsTheCarBackAndTheScoreToZero(string restart)
+    public void RestartFromPausePutsTheCarBackAndRunsFromScoreZero(string restart)
     {
-        Has(Play(Gas + "frames 100;release;" + restart + ";frames 2;show")[1], "Score: 0", "camera 0 6.71 -4.7 ");
+        Has(Play(Gas + "frames 100;click 400 150;frames 1;" + restart + ";frames 2;show")[1], "Score: 1 at", "camera 0 6.71 -4.7 ");
     }
 
     [Fact]
