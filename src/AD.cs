@@ -35,8 +35,8 @@ public class AD : MonoBehaviour{
 		GUI.skin = skin;
 		// Layout is in 1024x768 units. On a 2048x1536 screen the scale is (2,2), so the 430x130
 		// button draws as 860x260.
-		scale.x = (float)Screen.width/ originalWidth;
-		scale.y = (float)Screen.height/ originalHeight;
+		scale.x = Screen.width/ originalWidth;
+		scale.y = Screen.height/ originalHeight;
 		scale.z = 1;
 		var svMat = GUI.matrix;
 		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, scale);
