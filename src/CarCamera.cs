@@ -88,9 +88,6 @@ public class CarCamera : MonoBehaviour
 		}
 		 float angle = Mathf.SmoothDampAngle (transform.eulerAngles.y, (target.eulerAngles.y + backAngle), ref yVelocity, smooth);
    
-        Vector3 position = target.position;
-        position += Quaternion.Euler (Angle, angle, 0) * new Vector3 (0, 0, -distance);
-
         transform.eulerAngles = new Vector3 (Angle, angle, 0);
 
         Vector3 desiredCameraDirection = transform.rotation * -Vector3.forward;
