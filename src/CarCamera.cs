@@ -104,11 +104,11 @@ public class CarCamera : MonoBehaviour
         transform.rotation = Quaternion.Lerp(transform.rotation, cameraSwitchView[Switch-1].rotation, Time.deltaTime * 10);
 		}
     }
-   	float AdjustLineOfSight(Vector3 target, Vector3 direction) {
+   	float AdjustLineOfSight(Vector3 origin, Vector3 direction) {
    
        RaycastHit hit;
    
-       if (Physics.Raycast (target, direction, out hit, distance, lineOfSightMask.value)) {
+       if (Physics.Raycast (origin, direction, out hit, distance, lineOfSightMask.value)) {
            return hit.distance;
        } else {
            return distance;
